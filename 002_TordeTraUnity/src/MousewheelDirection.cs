@@ -1,0 +1,13 @@
+namespace TordeTra.Unity
+{
+    /// <summary>
+    /// A mouse scroll direction.
+    /// </summary>
+    public enum MousewheelDirection
+    {
+        Up,
+        Down,
+        Left,
+        Right
+    }
+}
