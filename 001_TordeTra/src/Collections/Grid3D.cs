@@ -93,6 +93,10 @@ namespace TordeTra.Collections
 			}
 
 			var isRemoved = gridtionary[x].RemoveValue(y, z);
+			if (isRemoved)
+			{
+				Count--;
+			}
 
 			if (gridtionary[x].Count == 0)
 			{

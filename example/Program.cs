@@ -1,0 +1,111 @@
+using System;
+using TordeTra.Collections;
+using TordeTra.Graphs;
+using TordeTra.Graphs.Pathfinding;
+
+/// <summary>
+/// Uses the TordeTra library as a caller would and prints what comes back.
+/// </summary>
+internal static class Program
+{
+	private static void Main()
+	{
+		var grid2 = new Grid2D<string>();
+		grid2[0, 0] = "a";
+		grid2[3, -2] = "b";
+		grid2[new Coordinates2(-1, 5)] = "c";
+		Console.WriteLine("Grid2D filled:  " + grid2);
+		grid2.RemoveValue(3, -2);
+		Console.WriteLine("Grid2D removed (3, -2):  " + grid2);
+		foreach (var cell in grid2)
+		{
+			Console.WriteLine("  ({0}, {1}) = {2}", cell.Key.X, cell.Key.Y, cell.Value);
+		}
+
+		var grid3 = new Grid3D<string>();
+		grid3[1, 2, 3] = "x";
+		grid3[-4, 0, 7] = "y";
+		grid3[new Coordinates3(2, -6, 0)] = "z";
+		Console.WriteLine("Grid3D filled:  " + grid3);
+		grid3.RemoveValue(-4, 0, 7);
+		Console.WriteLine("Grid3D removed (-4, 0, 7):  " + grid3);
+
+		var queue = new PriorityQueue<int, string>();
+		queue.Enqueue(5, "five");
+		queue.Enqueue(1, "one");
+		queue.Enqueue(9, "nine");
+		queue.Enqueue(3, "three");
+		queue.Enqueue(7, "seven");
+		queue.UpdatePriority("nine", 0);
+		queue.Remove("three");
+		Console.Write("PriorityQueue (nine moved to 0, three removed) dequeues:");
+		while (queue.Count > 0)
+		{
+			Console.Write(" " + queue.Dequeue());
+		}
+		Console.WriteLine();
+
+		PathfindingTest<Tile, Room> isFree = node => !node.Contents.Occupied && node.Position.DistanceTo(new Tile(0, 0)) < 10;
+		var room = new Room();
+		var node = new PathfindingNode<Tile, Room>(new Tile(3, 4), room);
+		Console.WriteLine("PathfindingTest on a free node at distance 5: " + isFree(node));
+		room.MakeOccupied();
+		Console.WriteLine("PathfindingTest on the same node, occupied: " + isFree(node));
+	}
+
+	/// <summary>
+	/// The caller's own position type.
+	/// </summary>
+	private sealed class Tile : IPosition<Tile>
+	{
+		private readonly int x;
+		private readonly int y;
+
+		public Tile(int x, int y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+
+		public float DistanceTo(Tile other)
+		{
+			return (float)Math.Sqrt((x - other.x) * (x - other.x) + (y - other.y) * (y - other.y));
+		}
+
+		public bool Equals(Tile other)
+		{
+			return other != null && x == other.x && y == other.y;
+		}
+
+		public Tile DeepCopy()
+		{
+			return new Tile(x, y);
+		}
+	}
+
+	/// <summary>
+	/// The caller's own node contents type.
+	/// </summary>
+	private sealed class Room : IPathfindingGraphNodeContents
+	{
+		public bool Occupied
+		{
+			get;
+			private set;
+		}
+
+		public void MakeOccupied()
+		{
+			Occupied = true;
+		}
+
+		public void MakeUnoccupied()
+		{
+			Occupied = false;
+		}
+
+		public void Destroy()
+		{
+		}
+	}
+}
