@@ -2,13 +2,21 @@ using System;
 using TordeTra.Collections;
 using TordeTra.Graphs;
 using TordeTra.Graphs.Pathfinding;
+using UnityEngine;
 
 /// <summary>
-/// Uses the TordeTra library as a caller would and prints what comes back.
+/// Uses the TordeTra library as a caller would and prints what comes back, then plays the engine's
+/// part for the Unity components.
 /// </summary>
 internal static class Program
 {
 	private static void Main()
+	{
+		Library();
+		InputField();
+	}
+
+	private static void Library()
 	{
 		var grid2 = new Grid2D<string>();
 		grid2[0, 0] = "a";
@@ -51,6 +59,29 @@ internal static class Program
 		Console.WriteLine("PathfindingTest on a free node at distance 5: " + isFree(node));
 		room.MakeOccupied();
 		Console.WriteLine("PathfindingTest on the same node, occupied: " + isFree(node));
+	}
+
+	private static void InputField()
+	{
+		Console.WriteLine();
+		Console.WriteLine("ValidatedInputField: auto tests 'at least 3 characters' and 'letters only', manual test 'not admin', characterLimit 8");
+		var scene = new InputFieldScene(true, true);
+		Engine.RunFrame();
+		Console.WriteLine("Frame 1, Start: " + scene.Report());
+		scene.Field.Type("Bo");
+		Console.WriteLine("Typed 'Bo': " + scene.Report());
+		scene.Field.Type("b");
+		Console.WriteLine("Typed 'b': " + scene.Report());
+		scene.Field.text = "admin";
+		Console.WriteLine("Set 'admin': " + scene.Report());
+		scene.Field.UpdateManualValidity();
+		Console.WriteLine("UpdateManualValidity: " + scene.Report());
+		scene.Field.Type("istrator");
+		Console.WriteLine("Typed 'istrator': " + scene.Report());
+		scene.Field.text = "Bob7";
+		Console.WriteLine("Set 'Bob7': " + scene.Report());
+		Engine.RunFrame();
+		Console.WriteLine("Frame 2: " + scene.Report());
 	}
 
 	/// <summary>
