@@ -14,6 +14,7 @@ internal static class Program
 	{
 		Library();
 		InputField();
+		Dropdown();
 	}
 
 	private static void Library()
@@ -82,6 +83,47 @@ internal static class Program
 		Console.WriteLine("Set 'Bob7': " + scene.Report());
 		Engine.RunFrame();
 		Console.WriteLine("Frame 2: " + scene.Report());
+	}
+
+	private static void Dropdown()
+	{
+		Console.WriteLine();
+		Console.WriteLine("MultiSelectDropdown: starting options Red, Green, Blue; default caption 'Pick colours'");
+		var scene = new DropdownScene("Red", "Green", "Blue");
+		Engine.RunFrame();
+		Console.WriteLine("Awake: " + scene.Report());
+		scene.Option(2).Selected = true;
+		scene.Option(0).Selected = true;
+		Console.WriteLine("Selected Blue, then Red: " + scene.Report());
+		scene.Option(2).Selected = false;
+		Console.WriteLine("Deselected Blue: " + scene.Report());
+		scene.Dropdown.AddOption("Teal");
+		Console.WriteLine("AddOption Teal: " + scene.Report());
+
+		scene.PointerEnter(scene.Dropdown);
+		scene.Click();
+		Console.WriteLine("Pointer enters, click: " + scene.Report());
+		scene.PointerExit(scene.Dropdown);
+		scene.PointerEnter(scene.Option(1));
+		scene.Scroll(scene.Option(1), -2.5f);
+		Console.WriteLine("Pointer onto Green, wheel turn -2.5: ScrollRect at " + scene.ScrollRect.scrollPosition);
+		scene.PressMouse();
+		Console.WriteLine("Mouse press over Green: " + scene.Report());
+		scene.PointerExit(scene.Option(1));
+		scene.PressMouse();
+		Console.WriteLine("Pointer leaves, mouse press: " + scene.Report());
+		scene.Click();
+		Console.WriteLine("Click: " + scene.Report());
+		scene.Dropdown.OnCancel(null);
+		Console.WriteLine("Cancel: " + scene.Report());
+		scene.Dropdown.interactable = false;
+		scene.Click();
+		Console.WriteLine("Not interactable, click: " + scene.Report());
+
+		scene.Dropdown.SetOptions(new[] { "Small", "Large" });
+		Console.WriteLine("SetOptions Small, Large: " + scene.Report());
+		scene.Dropdown.ClearOptions();
+		Console.WriteLine("ClearOptions: " + scene.Report());
 	}
 
 	/// <summary>

@@ -36,6 +36,10 @@ namespace UnityEngine.EventSystems
     /// </summary>
     public class PointerEventData : BaseEventData
     {
+        /// <summary>
+        /// Stand-in's own: how far the mouse wheel turned, on one axis.
+        /// </summary>
+        public float scrollDelta;
     }
 
     /// <summary>
@@ -81,6 +85,30 @@ namespace UnityEngine.EventSystems
         /// The entries, each an event kind with its callback.
         /// </summary>
         public List<Entry> triggers = new List<Entry>();
+
+        /// <summary>
+        /// Called by the event system when the pointer enters the object.
+        /// </summary>
+        public virtual void OnPointerEnter(PointerEventData eventData) => Execute(EventTriggerType.PointerEnter, eventData);
+
+        /// <summary>
+        /// Called by the event system when the pointer leaves the object.
+        /// </summary>
+        public virtual void OnPointerExit(PointerEventData eventData) => Execute(EventTriggerType.PointerExit, eventData);
+
+        /// <summary>
+        /// Called by the event system when the mouse wheel turns over the object.
+        /// </summary>
+        public virtual void OnScroll(PointerEventData eventData) => Execute(EventTriggerType.Scroll, eventData);
+
+        /// <summary>
+        /// Runs the callbacks of the entries for that event kind.
+        /// </summary>
+        private void Execute(EventTriggerType id, BaseEventData eventData)
+        {
+            foreach (Entry entry in triggers.ToArray())
+                if (entry.eventID == id) entry.callback.Invoke(eventData);
+        }
 
         /// <summary>
         /// An event kind and the callback that answers it.

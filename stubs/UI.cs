@@ -140,11 +140,14 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         /// <summary>
-        /// Called when the mouse wheel turns over it.
+        /// Stand-in's own: how far the view has scrolled.
         /// </summary>
-        public virtual void OnScroll(PointerEventData data)
-        {
-        }
+        public float scrollPosition;
+
+        /// <summary>
+        /// Called when the mouse wheel turns over it; scrolls by the wheel's turn.
+        /// </summary>
+        public virtual void OnScroll(PointerEventData data) => scrollPosition += data.scrollDelta;
     }
 
     /// <summary>
