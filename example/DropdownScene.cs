@@ -22,14 +22,14 @@ public class DropdownScene
 		// Loaded as a scene is: the serialized fields are set before the object wakes.
 		var root = new GameObject("Colours");
 		root.SetActive(false);
-		var caption = Child(root, "Caption").AddComponent<Text>();
+		var caption = InputFieldScene.Child(root, "Caption").AddComponent<Text>();
 		caption.text = "Pick colours";
-		Panel = Child(root, "Panel");
+		Panel = InputFieldScene.Child(root, "Panel");
 		ScrollRect = Panel.AddComponent<ScrollRect>();
-		var content = Child(Panel, "Content");
-		var template = Child(content, "Option template");
+		var content = InputFieldScene.Child(Panel, "Content");
+		var template = InputFieldScene.Child(content, "Option template");
 		template.AddComponent<Toggle>();
-		Child(template, "Label").AddComponent<Text>();
+		InputFieldScene.Child(template, "Label").AddComponent<Text>();
 
 		Dropdown = root.AddComponent<MultiSelectDropdown>();
 		Serialize("captionText", caption);
@@ -97,12 +97,5 @@ public class DropdownScene
 	private void Serialize(string field, object value)
 	{
 		typeof(MultiSelectDropdown).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Dropdown, value);
-	}
-
-	private static GameObject Child(GameObject parent, string name)
-	{
-		var child = new GameObject(name);
-		child.transform.SetParent(parent.transform);
-		return child;
 	}
 }

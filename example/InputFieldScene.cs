@@ -71,7 +71,10 @@ public class InputFieldScene
 		return report;
 	}
 
-	private static GameObject Child(GameObject parent, string name)
+	/// <summary>
+	/// A new object under the parent, as a scene's tree holds it; the dropdown's scene builds with it too.
+	/// </summary>
+	internal static GameObject Child(GameObject parent, string name)
 	{
 		var child = new GameObject(name);
 		child.transform.SetParent(parent.transform);

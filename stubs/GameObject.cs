@@ -62,10 +62,19 @@ namespace UnityEngine
         /// </summary>
         public T AddComponent<T>() where T : Component
         {
-            T component = (T) Activator.CreateInstance(typeof(T), true);
+            Component component = Attach(typeof(T));
+            if (activeInHierarchy) Engine.Wake(component);
+            return (T) component;
+        }
+
+        /// <summary>
+        /// Stand-in's own: creates a component of the type on this object, without waking it.
+        /// </summary>
+        private Component Attach(Type type)
+        {
+            Component component = (Component) Activator.CreateInstance(type, true);
             component.gameObject = this;
             components.Add(component);
-            if (activeInHierarchy) Engine.Wake(component);
             return component;
         }
 
@@ -97,13 +106,7 @@ namespace UnityEngine
             GameObject copy = new GameObject(name) { activeSelf = false };
             copies[this] = copy;
             copies[transform] = copy.transform;
-            foreach (Component component in components.Skip(1))
-            {
-                Component componentCopy = (Component) Activator.CreateInstance(component.GetType(), true);
-                componentCopy.gameObject = copy;
-                copy.components.Add(componentCopy);
-                copies[component] = componentCopy;
-            }
+            foreach (Component component in components.Skip(1)) copies[component] = copy.Attach(component.GetType());
             foreach (Transform child in transform.children)
             {
                 GameObject childCopy = child.gameObject.CopyTree(copies);
