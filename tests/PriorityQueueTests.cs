@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using TordeTra.Collections;
 using Xunit;
+using Entry = System.Collections.Generic.KeyValuePair<int, string>;
 
 namespace TordeTra.Tests
 {
@@ -82,6 +84,20 @@ namespace TordeTra.Tests
 			queue.Enqueue(2, "b");
 			queue.Enqueue(1, "a");
 			Assert.Equal(new[] { "a", "b" }, DequeueAll(queue));
+		}
+
+		[Fact]
+		public void CopyToLeavesOutTheDummySlot()
+		{
+			var queue = new PriorityQueue<int, string>();
+			queue.Enqueue(2, "b");
+			queue.Enqueue(1, "a");
+			var expected = new[] { new Entry(1, "a"), new Entry(2, "b") };
+
+			Assert.Equal(expected, new System.Collections.Generic.List<Entry>(queue));
+			var array = new Entry[queue.Count];
+			((ICollection)queue).CopyTo(array, 0);
+			Assert.Equal(expected, array);
 		}
 
 		[Fact]

@@ -384,16 +384,16 @@ namespace TordeTra.Collections
 		}
 
 		/// <summary>
-		/// The dummy slot at index 0 is copied too.
+		/// The dummy slot at index 0 is not copied.
 		/// </summary>
 		void ICollection.CopyTo(Array array, int index)
 		{
-			((ICollection)this.heap).CopyTo(array, index);
+			((ICollection)this.heap.GetRange(1, this.Count)).CopyTo(array, index);
 		}
 
 		void ICollection<KeyValuePair<TPriority, TValue>>.CopyTo(KeyValuePair<TPriority, TValue>[] array, int arrayIndex)
 		{
-			this.heap.CopyTo(array, arrayIndex);
+			this.heap.CopyTo(1, array, arrayIndex, this.Count);
 		}
 		#endregion
 	}
